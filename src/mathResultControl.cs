@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds an equation string and a flag, exposed through the privacyState property, that it is a
+/// question.
+/// </summary>
+public class mathResultControl : MonoBehaviour {
+    bool isQuestion;
+    string mathString = string.Empty;
+
+    public string equationString {
+        get {
+            return mathString;
+        }
+        set {
+            mathString = value;
+        }
+    }
+
+    public bool privacyState {
+        get {
+            return isQuestion;
+        }
+        set {
+            isQuestion = value;
+        }
+    }
+}
