@@ -51,6 +51,7 @@ public static class Game
         }
         caption = string.Empty;
         SceneManager.LoadScene("loadingScene");
+        step();
         while (SceneManager.GetActiveScene().name != "mainScene")
         {
             step();

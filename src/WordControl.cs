@@ -148,7 +148,9 @@ public class WordControl : MonoBehaviour
         if (mascotParent.GetComponent<mascotWrongWord>().correctionObject != null) {
             Destroy(mascotParent.GetComponent<mascotWrongWord>().correctionObject);
         }
-        bool isHorizontal = firstLetter.GetComponent<AdjacentLetterControl>().inWordHorizontal == wrongWord;
+        // The mascot walks along its word; the card's own words read null for a frame whenever its
+        // corners refresh, so they cannot tell the direction at any moment.
+        bool isHorizontal = Mathf.Abs(mascotParent.transform.forward.x) > Mathf.Abs(mascotParent.transform.forward.z);
         GameObject correctionObject = new GameObject("correction " + wrongWord);
         correctionObject.transform.parent = firstLetter.transform;
         correctionObject.transform.localPosition = Vector3.zero;

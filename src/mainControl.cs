@@ -291,6 +291,7 @@ public class mainControl : MonoBehaviour
         if(gameObject.GetComponent<WordControl>().questionScreenObject.activeSelf)
         {
             gameObject.GetComponent<WordControl>().setQuestionScreen(false); 
+            is3DTouchActive = true;
         }
     }
 

@@ -1,62 +1,64 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game through the start of example/, with a data folder of its own, and plays
-/// commands as a user types them.
+/// Drives the game through the start of example/, as a user does, each start with a data folder of
+/// its own.
 /// </summary>
 static class Play
 {
-    public static string NewDataFolder()
+    static StringWriter output;
+
+    /// <summary>
+    /// Starts the game (in a new data folder, unless it is a second start) and returns what the
+    /// start printed.
+    /// </summary>
+    public static string Start(bool sameFolder = false)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        return folder;
+        if (!sameFolder)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        }
+        output = new StringWriter();
+        Game.Start(output);
+        return output.ToString();
     }
 
     /// <summary>
-    /// A fresh start in a new data folder, then the commands; returns what the start printed.
+    /// Runs the commands and returns what the start printed for them.
     /// </summary>
     public static string Run(params string[] commands)
     {
-        NewDataFolder();
-        return Again(commands);
-    }
-
-    /// <summary>
-    /// A start in the data folder of the last one.
-    /// </summary>
-    public static string Again(params string[] commands)
-    {
-        StringWriter output = new StringWriter();
-        Game.Start(output);
-        return More(output, commands);
-    }
-
-    static StringWriter current;
-
-    public static string More(StringWriter output, params string[] commands)
-    {
-        current = output;
         int before = output.GetStringBuilder().Length;
         foreach (string command in commands)
         {
             Game.Run(command);
         }
-        return output.ToString();
+        return output.ToString().Substring(before);
     }
 
     /// <summary>
-    /// What the start prints for the commands given after the ones already played.
+    /// Shows the cards from the given column on, in one row, and waits until they are read.
     /// </summary>
-    public static string Then(params string[] commands)
+    public static string Row(int column, int row, params string[] cards)
     {
-        int before = current.GetStringBuilder().Length;
-        More(current, commands);
-        return current.ToString().Substring(before);
+        for (int i = 0; i < cards.Length; i++)
+        {
+            Run("show " + cards[i] + " " + (column + i) + " " + row);
+        }
+        return Run("wait 1.5");
+    }
+
+    /// <summary>
+    /// The captions shown in that output, joined by spaces.
+    /// </summary>
+    public static string Captions(string printed)
+    {
+        return string.Join(" ", printed.Split('\n').Where(line => line.StartsWith("caption: ") && line.Trim() != "caption:").Select(line => line.Substring(9).Trim()));
     }
 }
