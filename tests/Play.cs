@@ -12,6 +12,7 @@ using Xunit;
 static class Play
 {
     static StringWriter output;
+    static string folder;
 
     /// <summary>
     /// Starts the game (in a new data folder, unless it is a second start) and returns what the
@@ -21,7 +22,11 @@ static class Play
     {
         if (!sameFolder)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            if (folder != null)
+            {
+                Directory.Delete(folder, true);
+            }
+            folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
         }
         output = new StringWriter();
