@@ -13,6 +13,7 @@ static class Play
 {
     static StringWriter output;
     static string folder;
+    static StringWriter errors;
 
     /// <summary>
     /// Starts the game (in a new data folder, unless it is a second start) and returns what the
@@ -30,12 +31,15 @@ static class Play
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
         }
         output = new StringWriter();
+        errors = new StringWriter();
+        Console.SetError(errors);
         Game.Start(output);
         return output.ToString();
     }
 
     /// <summary>
-    /// Runs the commands and returns what the start printed for them.
+    /// Runs the commands and returns what the start printed for them; a script that throws fails
+    /// the test.
     /// </summary>
     public static string Run(params string[] commands)
     {
@@ -44,6 +48,7 @@ static class Play
         {
             Game.Run(command);
         }
+        Assert.DoesNotContain("Exception", errors.ToString());
         return output.ToString().Substring(before);
     }
 

@@ -34,6 +34,16 @@ public class WordTests
     }
 
     [Fact]
+    public void NoWordIsReadWhileTheQuestionScreenIsOpen()
+    {
+        Play.Start();
+        Play.Run("click ask");
+        Play.Row(0, 0, "E_1", "V_1");
+        Assert.DoesNotContain("4_animation EV", Play.Run("tree E_1"));
+        Assert.Contains("4_animation EV", Play.Run("click closeQuestion", "wait 0.1", "tree E_1"));
+    }
+
+    [Fact]
     public void TouchedWordAnimationPlaysItsSoundAndReadsItsWord()
     {
         Play.Start();
