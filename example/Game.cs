@@ -114,9 +114,9 @@ public static class Game
                         printTree(root.transform, 0);
                     }
                 }
-                else if (find(rest) != null)
+                else if (find(rest) is GameObject found)
                 {
-                    printTree(find(rest).transform, 0);
+                    printTree(found.transform, 0);
                 }
                 break;
             default:
