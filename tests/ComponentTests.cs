@@ -118,8 +118,8 @@ public class ComponentTests
         Assert.Equal(5f, p.y, 3);
         Assert.Equal(2f, p.z, 3);
         Vector3 forward = go.transform.forward;
-        Assert.Equal(10f / Mathf.Sqrt(125f), forward.x, 3);
-        Assert.Equal(-5f / Mathf.Sqrt(125f), forward.y, 3);
+        Assert.Equal(10f / (float)System.Math.Sqrt(125), forward.x, 3);
+        Assert.Equal(-5f / (float)System.Math.Sqrt(125), forward.y, 3);
     }
 
     [Fact]

@@ -152,8 +152,6 @@ namespace UnityEngine {
 
     public class AsyncOperation {
         public bool isDone { get; internal set; }
-
-        public float progress => isDone ? 1f : 0f;
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -219,8 +219,6 @@ namespace UnityEngine {
     public static class Input {
         public static Touch[] touches { get; internal set; } = new Touch[0];
 
-        public static int touchCount => touches.Length;
-
         public static Touch GetTouch(int index) => touches[index];
     }
 

@@ -40,18 +40,12 @@ namespace UnityEngine {
         public Vector3 origin { get; set; }
 
         public Vector3 direction { get; set; }
-
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
 
         public Transform transform => collider is null ? null : collider.transform;
-
-        public Vector3 point { get; internal set; }
-
-        public float distance { get; internal set; }
     }
 
     public static class Physics {
@@ -66,7 +60,7 @@ namespace UnityEngine {
             foreach (Collider c in Host.colliders) {
                 if (c.live && Enters(ray, c.Box(), out float distance) && distance < best) {
                     best = distance;
-                    hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(distance), distance = distance };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return best < float.PositiveInfinity;
@@ -143,8 +137,6 @@ namespace UnityEngine {
 
     /// <summary>Orthographic, looking straight down (-y) on the table whatever its rotation.</summary>
     public sealed class Camera : Behaviour {
-        public bool orthographic { get; set; } = true;
-
         /// <summary>Half the screen's height in world units.</summary>
         public float orthographicSize { get; set; } = 5f;
 
