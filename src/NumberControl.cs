@@ -508,6 +508,7 @@ public class NumberControl : MonoBehaviour
             rCalIcon.GetComponent<reaadCalculationScript>().readCalculationString = _strCalc;
             rCalIcon.GetComponent<reaadCalculationScript>().setWordIdImage(resourceName);
         } else {
+            readIcon.GetComponent<reaadCalculationScript>().readCalculationString = _strCalc;
             readIcon.GetComponent<reaadCalculationScript>().setWordIdImage(resourceName);
         }
     }

@@ -149,6 +149,17 @@ public class StartTests
     }
 
     [Fact]
+    public void ReadIconReadsTheRowAsItIsNowAfterItsCardsChange()
+    {
+        Play.Start();
+        Play.Row(0, 0, "3_1", "Plus_1", "5_1", "Equal_1", "8_1");
+        Play.Run("hide 5_1", "hide 8_1");
+        Play.Row(2, 0, "4_1");
+        Play.Row(4, 0, "7_1");
+        Assert.Equal("üç artı dört eşittir yedi", Play.Captions(Play.Run("touch 3_1/readCalculationIcon", "wait 0.2")));
+    }
+
+    [Fact]
     public void TouchedMathCardReadsItsNumberOrSymbol()
     {
         Play.Start();
