@@ -188,7 +188,7 @@ public class mainControl : MonoBehaviour
 
         k3sClips[1].setClipVariables(getAudioClip(resourcePath, assocWord), assocWord);
 
-        StartCoroutine("PlaySoundArray",k3sClips);
+        StartCoroutine(PlaySoundArray(k3sClips));
     }
     /// <summary>
     /// Used by correction letters: plays only the letter clip, with no caption and no word after
@@ -518,7 +518,7 @@ public class mainControl : MonoBehaviour
         resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "wordSounds" + System.IO.Path.DirectorySeparatorChar + currentLanguage + System.IO.Path.DirectorySeparatorChar;
         k3sClips[1].setClipVariables(getAudioClip(resourcePath, questionWord), null);       
 
-        StartCoroutine("PlaySoundArray", k3sClips);
+        StartCoroutine(PlaySoundArray(k3sClips));
     }
 
     /// <summary>
@@ -766,7 +766,7 @@ public class mainControl : MonoBehaviour
 
         k3sClips[0].setClipVariables(getAudioClip(resourcePath, name), soundText);       
 
-        StartCoroutine("PlaySoundArray", k3sClips);
+        StartCoroutine(PlaySoundArray(k3sClips));
     }
 
     void playCalculationSound_tr(string _word)
@@ -1494,6 +1494,6 @@ public class mainControl : MonoBehaviour
             k3sClips[i].setClipVariables(getAudioClip(resourcePath, _clipNames[i], noCLipName), _soundTexts[i]);
         }
 
-        StartCoroutine("PlaySoundArray", k3sClips);
+        StartCoroutine(PlaySoundArray(k3sClips));
     }
 }

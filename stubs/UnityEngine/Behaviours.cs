@@ -41,24 +41,6 @@ namespace UnityEngine {
             return new Coroutine();
         }
 
-        /// <summary>
-        /// Starts the method of that name whose one parameter takes the value, private ones
-        /// included, so that overloads are told apart by the value's type.
-        /// </summary>
-        public Coroutine StartCoroutine(string methodName, object value) {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-                foreach (MethodInfo m in t.GetMethods(flags)) {
-                    ParameterInfo[] parameters = m.GetParameters();
-                    if (m.Name == methodName && parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(value)) {
-                        return StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
-                    }
-                }
-            }
-            Debug.Log("Coroutine '" + methodName + "' couldn't be started.");
-            return null;
-        }
-
         public void StopAllCoroutines() {
             foreach (Routine r in routines) {
                 if (ReferenceEquals(r.owner, this)) {
