@@ -169,8 +169,8 @@ public class NumberControl : MonoBehaviour
                     return null;
                 // Up to five decimals; division by zero shows as "∞".
                 string formattedCalculation = calculatedLeftValue.ToString("0.#####");
-                if (formattedCalculation == "Infinity") {
-                    return "?" + leftSide + "=∞";
+                if (formattedCalculation.EndsWith("Infinity")) {
+                    return "?" + leftSide + "=" + formattedCalculation.Replace("Infinity", "∞");
                 } else {
                     return "?" + leftSide + "=" + formattedCalculation;
                 }
@@ -193,8 +193,8 @@ public class NumberControl : MonoBehaviour
                 if (calculationValue == invalidCalculation)
                     return null;
                 string formattedCalculation = calculationValue.ToString("0.#####");
-                if (formattedCalculation == "Infinity") {
-                    return "?" + _word + "=∞";
+                if (formattedCalculation.EndsWith("Infinity")) {
+                    return "?" + _word + "=" + formattedCalculation.Replace("Infinity", "∞");
                 } else {
                     return "?" + _word + "=" + formattedCalculation;
                 }
