@@ -6,7 +6,6 @@
  * after the card comes back, then recomputes all four neighbours before using them. Other scripts
  * read the neighbour names and set the word and calculation state through the properties.
  */
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -171,19 +170,19 @@ public class AdjacentLetterControl : MonoBehaviour
         // card origin; math symbols get only the word picture, and other tags get neither.
         if (gameObject.tag == "letter")
         {
-            resPath = "Prefabs" + Path.DirectorySeparatorChar + "letterTexture";
+            resPath = "Prefabs/letterTexture";
             textureObject = Instantiate(Resources.Load<GameObject>(resPath));
             textureObject.transform.SetParent(this.transform);
             textureObject.transform.localPosition = new Vector3(0.0f, 0.015f, 0.0f);
 
-            resPath = "Prefabs" + Path.DirectorySeparatorChar + "letterTexture_2";
+            resPath = "Prefabs/letterTexture_2";
             textureObject_2 = Instantiate(Resources.Load<GameObject>(resPath));
             textureObject_2.transform.parent = this.transform;
             textureObject_2.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
         }
         else if (gameObject.tag == "mathSymbol")
         {
-            resPath = "Prefabs" + Path.DirectorySeparatorChar + "letterTexture_2";
+            resPath = "Prefabs/letterTexture_2";
             textureObject_2 = Instantiate(Resources.Load<GameObject>(resPath));
             textureObject_2.transform.parent = this.transform;
             textureObject_2.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -420,12 +419,12 @@ public class AdjacentLetterControl : MonoBehaviour
     {
         gameObject.GetComponent<letterTextureControl>().setLetterLanguage(_lng);
 
-        string resPath = "Textures" + Path.DirectorySeparatorChar + "wordImages" + Path.DirectorySeparatorChar;
+        string resPath = "Textures/wordImages/";
         resPath = resPath + "pic_" + gameObject.GetComponent<letterTextureControl>().textureID;
         Sprite _newTexture = Resources.Load<Sprite>(setPathCtrossPlatform(resPath));
         if (_newTexture == null)
         {
-            resPath = resPath = "Textures" + Path.DirectorySeparatorChar + "wordImages" + Path.DirectorySeparatorChar + "pic_undefinedLetter";
+            resPath = resPath = "Textures/wordImages/pic_undefinedLetter";
             _newTexture = Resources.Load<Sprite>(setPathCtrossPlatform(resPath));
             isValidLetter = false;
         }

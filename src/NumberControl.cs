@@ -406,7 +406,7 @@ public class NumberControl : MonoBehaviour
         Transform alarm_light = _eqObject.transform.Find("alarmLight");
         GameObject go_alarm_light;
         if (alarm_light == null) {
-            string resourceName = "Prefabs" + Path.DirectorySeparatorChar + "calculationPrefabs" + Path.DirectorySeparatorChar + "alarmLight";
+            string resourceName = "Prefabs/calculationPrefabs/alarmLight";
             go_alarm_light = Instantiate(Resources.Load<GameObject>(resourceName));
             go_alarm_light.transform.parent = _eqObject.transform;
             go_alarm_light.transform.localPosition = new Vector3(0, 0, 0);
@@ -471,9 +471,9 @@ public class NumberControl : MonoBehaviour
             if (equalInstance == null) {
                 string resourceName;
                 if (equalCondition) {
-                    resourceName = "Prefabs" + Path.DirectorySeparatorChar + "calculationPrefabs" + Path.DirectorySeparatorChar + "Confetti";
+                    resourceName = "Prefabs/calculationPrefabs/Confetti";
                 } else {
-                    resourceName = "Prefabs" + Path.DirectorySeparatorChar + "calculationPrefabs" + Path.DirectorySeparatorChar + "Stars";
+                    resourceName = "Prefabs/calculationPrefabs/Stars";
                 }
                 GameObject confetti = Instantiate(Resources.Load<GameObject>(resourceName));
                 confetti.transform.parent = symbol.transform;
@@ -494,12 +494,12 @@ public class NumberControl : MonoBehaviour
         string resourceName;
         // Slots 0 to 2 get icons 1 to 3; every later slot shares icon 4.
         if (_iconInd < 3)
-            resourceName = "Textures" + Path.DirectorySeparatorChar + "icons" + Path.DirectorySeparatorChar + "icon_" + (_iconInd + 1).ToString();
+            resourceName = "Textures/icons/icon_" + (_iconInd + 1).ToString();
         else
-            resourceName = "Textures" + Path.DirectorySeparatorChar + "icons" + Path.DirectorySeparatorChar + "icon_4";
+            resourceName = "Textures/icons/icon_4";
 
         if (readIcon == null) {
-            string resourceName2 = "Prefabs" + Path.DirectorySeparatorChar + "readCalculationIcon";
+            string resourceName2 = "Prefabs/readCalculationIcon";
             GameObject rCalIcon = Instantiate(Resources.Load<GameObject>(resourceName2));
             rCalIcon.transform.parent = _firstSymbol.transform;
             rCalIcon.transform.localPosition = new Vector3(-1.25f, 0f, 0f);
@@ -514,7 +514,7 @@ public class NumberControl : MonoBehaviour
     }
 
     void createQuestionmarkCube(GameObject _lastSymbol, string _strCalc) {
-        string resourceName = "Prefabs" + Path.DirectorySeparatorChar + "markerSlot";
+        string resourceName = "Prefabs/markerSlot";
         string questionResult;
         int eqlIndex = _strCalc.IndexOf('=');
         // Ending on Equal shows only the digits after "="; otherwise the "=" itself gets a cube

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -103,7 +102,7 @@ public class WordControl : MonoBehaviour
     }
 
     void createWordAnimation(GameObject _firstLetter, string _wordId, string _word, bool _isHorizontal) {
-        string resourceName = "Prefabs" + Path.DirectorySeparatorChar + "wordAnimations" + Path.DirectorySeparatorChar + _wordId;
+        string resourceName = "Prefabs/wordAnimations/" + _wordId;
         GameObject wordAnimation = createWordObject(resourceName, _firstLetter, _wordId + "_animation " + _word, _isHorizontal);
         // German nouns are read with their article, in the form playWordSound splits.
         string artikelStr = getArtikelOfWord(_word);
@@ -114,7 +113,7 @@ public class WordControl : MonoBehaviour
     }
 
     void createMascot(GameObject _firstLetter, GameObject _lastLetter, string _word, bool _isHorizontal) {
-        string resourceName = "Prefabs" + Path.DirectorySeparatorChar + "mascot";
+        string resourceName = "Prefabs/mascot";
         GameObject mascot = createWordObject(resourceName, _firstLetter, "mascot " + _word, _isHorizontal);
         mascot.GetComponent<mascotWrongWord>().wrongWrittenWord = _word;
         mascot.GetComponent<mascotWalkingScript>().setFirstLetterTransform = _firstLetter.transform;
@@ -159,7 +158,7 @@ public class WordControl : MonoBehaviour
         correctionObject.AddComponent<animationObjectControl>();
         correctionObject.GetComponent<animationObjectControl>().setIsHorizontalVal = isHorizontal;
         correctionObject.GetComponent<animationObjectControl>().firstLetterObject = firstLetter;
-        string resourceName = "Prefabs" + Path.DirectorySeparatorChar + "markerSlot";
+        string resourceName = "Prefabs/markerSlot";
         for (int i = 0; i < correctWord.Length; i++) {
             GameObject markerSlot = Instantiate(Resources.Load<GameObject>(resourceName));
             markerSlot.transform.parent = correctionObject.transform;
@@ -200,7 +199,7 @@ public class WordControl : MonoBehaviour
         if (_state) {
             string[] lines = getDictionaryLines(getLanguage());
             string[] fields = lines[Random.Range(0, lines.Length)].Trim().Split(';');
-            string resourceName = "Textures" + Path.DirectorySeparatorChar + "wordImages" + Path.DirectorySeparatorChar + "pic_" + fields[0];
+            string resourceName = "Textures/wordImages/pic_" + fields[0];
             questionScreenObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(resourceName);
             questionScreenObject.GetComponent<questionLetterBoxesControl>().wordId = int.Parse(fields[0]);
             questionScreenObject.GetComponent<questionLetterBoxesControl>().questionWord = fields[1];
@@ -220,7 +219,7 @@ public class WordControl : MonoBehaviour
     /// One word a line: "id;WORD", German "id;WORD;artikel".
     /// </summary>
     string[] getDictionaryLines(string _lng) {
-        string resourceName = "Dictionaries" + Path.DirectorySeparatorChar + "Words" + Path.DirectorySeparatorChar + _lng;
+        string resourceName = "Dictionaries/Words/" + _lng;
         return Resources.Load<TextAsset>(resourceName).text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
     }
 

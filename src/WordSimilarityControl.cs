@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,7 +23,7 @@ public class WordSimilarityControl : MonoBehaviour
     public void setCandidateWordList()
     {
         string lng = this.gameObject.GetComponent<mainControl>().getCurrentLanguage;
-        string resourceName = "Dictionaries" + Path.DirectorySeparatorChar + "Words" + Path.DirectorySeparatorChar + lng;
+        string resourceName = "Dictionaries/Words/" + lng;
         string[] lines = Resources.Load<TextAsset>(resourceName).text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         string[] words = new string[lines.Length];
         int[] distances = new int[lines.Length];

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.IO;
 
 public class languageControlScript : MonoBehaviour {
 
@@ -33,15 +32,15 @@ public class languageControlScript : MonoBehaviour {
         string textureInResource = string.Empty;
 
         if (this.currentLanguageId == 0){
-            textureInResource="Textures"+Path.DirectorySeparatorChar+"flags"+Path.DirectorySeparatorChar+"trFlag";
+            textureInResource="Textures/flags/trFlag";
         }
 		else if (this.currentLanguageId == 1)
 		{
-			textureInResource="Textures"+Path.DirectorySeparatorChar+"flags"+Path.DirectorySeparatorChar+"engFlag";
+			textureInResource="Textures/flags/engFlag";
 		}
 		else if (this.currentLanguageId == 2)
 		{
-			textureInResource="Textures"+Path.DirectorySeparatorChar+"flags"+Path.DirectorySeparatorChar+"deFlag";
+			textureInResource="Textures/flags/deFlag";
 		}
 
         // Only reached if the array grows beyond the three indices handled above.

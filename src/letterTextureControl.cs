@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 
 public class letterTextureControl : MonoBehaviour {
@@ -20,7 +19,7 @@ public class letterTextureControl : MonoBehaviour {
 
 	public void setLetterLanguage(string _lng){
 
-		string _languagePath="Dictionaries"+Path.DirectorySeparatorChar+"LetterTextureIDs"+Path.DirectorySeparatorChar;
+		string _languagePath="Dictionaries/LetterTextureIDs/";
 
         // Only the first character of the object name is used as the letter.
         currentLetterName = this.transform.name[0].ToString();
@@ -40,7 +39,7 @@ public class letterTextureControl : MonoBehaviour {
                 this.currentLetterName = this.currentLetterName.ToLower();
             }
 
-			_languagePath = _languagePath + "eng"+Path.DirectorySeparatorChar;
+			_languagePath = _languagePath + "eng/";
 		}
 		else if(_lng=="tr")
 		{
@@ -59,7 +58,7 @@ public class letterTextureControl : MonoBehaviour {
 				this.currentLetterName = this.currentLetterName.ToLower();
 			}
 
-			_languagePath = _languagePath + "tr"+Path.DirectorySeparatorChar;
+			_languagePath = _languagePath + "tr/";
 		}
         else if(_lng=="de")
         {
@@ -74,7 +73,7 @@ public class letterTextureControl : MonoBehaviour {
                 this.currentLetterName = this.currentLetterName.ToLower();
             }
 
-            _languagePath = _languagePath + "de"+Path.DirectorySeparatorChar;
+            _languagePath = _languagePath + "de/";
         }
 
         this.setLetterTextureID (_languagePath);

@@ -178,13 +178,13 @@ public class mainControl : MonoBehaviour
         k3sClips[0] = new Belsavex3dSoundClip();
         k3sClips[1] = new Belsavex3dSoundClip();
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "letterSounds" + System.IO.Path.DirectorySeparatorChar + _lng + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/letterSounds/" + _lng + "/";
 
         // A missing letter clip falls back to the "noLetter" clip; a missing word clip has no
         // fallback and is skipped.
         k3sClips[0].setClipVariables(getAudioClip(resourcePath, convertLowerCase(letter), "noLetter"),letter);
 
-        resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "wordSounds" + System.IO.Path.DirectorySeparatorChar + _lng + System.IO.Path.DirectorySeparatorChar;
+        resourcePath = "Sounds/wordSounds/" + _lng + "/";
 
         k3sClips[1].setClipVariables(getAudioClip(resourcePath, assocWord), assocWord);
 
@@ -205,7 +205,7 @@ public class mainControl : MonoBehaviour
 
         string letterStr = convertLowerCase(_letter);
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "letterSounds" + System.IO.Path.DirectorySeparatorChar+_lng + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/letterSounds/"+_lng + "/";
         string clipNameStr = letterStr;
         AudioClip clip = getAudioClip(resourcePath, clipNameStr, "noLetter");
         if (clip == null)
@@ -227,7 +227,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "wordSounds" + System.IO.Path.DirectorySeparatorChar + _lng + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/wordSounds/" + _lng + "/";
 
         // A colon splits an article from its noun, for example "der:Bruder", so they play as two
         // clips. This form has no "noSound" fallback, while a single word does.
@@ -307,7 +307,7 @@ public class mainControl : MonoBehaviour
         string itemSoundName = animationName.Substring(0, animationName.IndexOf("_"));
 
         //nesneye özel ses çalsın..
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "animationSounds" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/animationSounds/";
         string clipNameStr = "sound_" + itemSoundName;
         AudioClip clip = getAudioClip(resourcePath, clipNameStr);
         if (clip == null)
@@ -331,7 +331,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "animationSounds" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/animationSounds/";
         string clipNameStr = "introSound";
         AudioClip clip = getAudioClip(resourcePath, clipNameStr);
         if (clip == null)
@@ -354,7 +354,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "guiSounds" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/guiSounds/";
         string clipNameStr = "guiSound_"+_sId.ToString();
         AudioClip clip = getAudioClip(resourcePath, clipNameStr);
         if (clip == null)
@@ -509,13 +509,13 @@ public class mainControl : MonoBehaviour
         k3sClips[1] = new Belsavex3dSoundClip();
 
         //nesneye özel ses çalsın..
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "animationSounds" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/animationSounds/";
         string clipNameStr = "sound_" + wordId.ToString();      
 
         k3sClips[0].setClipVariables(getAudioClip(resourcePath, clipNameStr), null);
 
         //kelimeyi tekrar okuması için..
-        resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "wordSounds" + System.IO.Path.DirectorySeparatorChar + currentLanguage + System.IO.Path.DirectorySeparatorChar;
+        resourcePath = "Sounds/wordSounds/" + currentLanguage + "/";
         k3sClips[1].setClipVariables(getAudioClip(resourcePath, questionWord), null);       
 
         StartCoroutine(PlaySoundArray(k3sClips));
@@ -596,7 +596,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "mathSounds" + System.IO.Path.DirectorySeparatorChar + "SymbolsAndNumbers" + System.IO.Path.DirectorySeparatorChar + _lng + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/mathSounds/SymbolsAndNumbers/" + _lng + "/";
         string readCurrentNumber = null;
 
         if (_lng == "tr")
@@ -641,7 +641,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "mathSounds" + System.IO.Path.DirectorySeparatorChar + "SymbolsAndNumbers" + System.IO.Path.DirectorySeparatorChar + _lng + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/mathSounds/SymbolsAndNumbers/" + _lng + "/";
         // Only infinity, NaN and point change name, because they play a word clip; other symbols
         // keep names like "plus_symbol" as the clip name. Unknown names get an empty caption.
         string soundText = string.Empty;
@@ -777,7 +777,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
         
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "mathSounds" + System.IO.Path.DirectorySeparatorChar + "SymbolsAndNumbers" + System.IO.Path.DirectorySeparatorChar + "tr" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/mathSounds/SymbolsAndNumbers/tr/";
         string strReadingCalculation = string.Empty;
         string strCurrentNumber = string.Empty;
 
@@ -913,7 +913,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "mathSounds" + System.IO.Path.DirectorySeparatorChar + "SymbolsAndNumbers" + System.IO.Path.DirectorySeparatorChar + "eng" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/mathSounds/SymbolsAndNumbers/eng/";
         string strReadingCalculation = string.Empty;
         string strCurrentNumber = string.Empty;
 
@@ -1028,7 +1028,7 @@ public class mainControl : MonoBehaviour
             auSource.Stop();
         }
 
-        string resourcePath = "Sounds" + System.IO.Path.DirectorySeparatorChar + "mathSounds" + System.IO.Path.DirectorySeparatorChar + "SymbolsAndNumbers" + System.IO.Path.DirectorySeparatorChar + "de" + System.IO.Path.DirectorySeparatorChar;
+        string resourcePath = "Sounds/mathSounds/SymbolsAndNumbers/de/";
         string strReadingCalculation = string.Empty;
         string strCurrentNumber = string.Empty;
 

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,7 +11,7 @@ public class setNationPrefab : MonoBehaviour
     {
         string nationId = this.transform.name.Substring(0, this.transform.name.IndexOf("_"));
         string lng = GameObject.FindGameObjectWithTag("MainControl").GetComponent<mainControl>().getCurrentLanguage;
-        string resourceName = "Dictionaries" + Path.DirectorySeparatorChar + "NationInfo" + Path.DirectorySeparatorChar + lng + Path.DirectorySeparatorChar + nationId;
+        string resourceName = "Dictionaries/NationInfo/" + lng + "/" + nationId;
         GameObject.FindGameObjectWithTag("nationInfoText").GetComponent<Text>().text = Resources.Load<TextAsset>(resourceName).text.Trim();
     }
 }
