@@ -39,9 +39,9 @@ public class AdjacentLetterControl : MonoBehaviour
     private string upLetterName;
     private string downLetterName;
 
-    private bool isWorngCalculation;
+    private bool isWrongCalculation;
     private bool isRightCalculation;
-    private string veritcalWord;
+    private string verticalWord;
     private string horizontalWord;
     private string calculationString;
     private bool isVerticalAnimated;
@@ -73,8 +73,8 @@ public class AdjacentLetterControl : MonoBehaviour
     /// </summary>
     public bool wrongCalculationState
     {
-        get { return isWorngCalculation; }
-        set { isWorngCalculation = value; }
+        get { return isWrongCalculation; }
+        set { isWrongCalculation = value; }
     }
 
     public bool rightCalculationState
@@ -111,8 +111,8 @@ public class AdjacentLetterControl : MonoBehaviour
     /// </summary>
     public string inWordVertical
     {
-        get { return veritcalWord; }
-        set { veritcalWord = value; }
+        get { return verticalWord; }
+        set { verticalWord = value; }
     }
 
     public string inWordHorizontal
@@ -405,7 +405,7 @@ public class AdjacentLetterControl : MonoBehaviour
     /// <summary>
     /// Returns the path unchanged; both sprite loads go through it.
     /// </summary>
-    string setPathCtrossPlatform(string path)
+    string setPathCrossPlatform(string path)
     {
         string resultPath = path;
         return resultPath;
@@ -421,11 +421,11 @@ public class AdjacentLetterControl : MonoBehaviour
 
         string resPath = "Textures/wordImages/";
         resPath = resPath + "pic_" + gameObject.GetComponent<letterTextureControl>().textureID;
-        Sprite _newTexture = Resources.Load<Sprite>(setPathCtrossPlatform(resPath));
+        Sprite _newTexture = Resources.Load<Sprite>(setPathCrossPlatform(resPath));
         if (_newTexture == null)
         {
             resPath = resPath = "Textures/wordImages/pic_undefinedLetter";
-            _newTexture = Resources.Load<Sprite>(setPathCtrossPlatform(resPath));
+            _newTexture = Resources.Load<Sprite>(setPathCrossPlatform(resPath));
             isValidLetter = false;
         }
         else

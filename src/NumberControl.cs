@@ -159,7 +159,7 @@ public class NumberControl : MonoBehaviour
     /// </summary>
     string checkCalculationWord(string _word) {
         int equalSymbolInd = _word.IndexOf("=");
-        string leftSide, rigthSide;
+        string leftSide, rightSide;
         if (equalSymbolInd != -1) {
             // A trailing "=" makes it a question: "3+4=" gives "?3+4=7".
             if (equalSymbolInd == _word.Length - 1) {
@@ -176,9 +176,9 @@ public class NumberControl : MonoBehaviour
                 }
             }
             leftSide = _word.Substring(0, equalSymbolInd);
-            rigthSide = _word.Substring(equalSymbolInd + 1, _word.Length - (equalSymbolInd + 1));
+            rightSide = _word.Substring(equalSymbolInd + 1, _word.Length - (equalSymbolInd + 1));
             double calculatedLeftSide = Evaluate(leftSide);
-            double calculatedRightSide = Evaluate(rigthSide);
+            double calculatedRightSide = Evaluate(rightSide);
             if (calculatedLeftSide == invalidCalculation || calculatedRightSide == invalidCalculation)
                 return null;
             if (calculatedLeftSide == calculatedRightSide)
@@ -526,16 +526,16 @@ public class NumberControl : MonoBehaviour
         Transform questionCubeObject = _lastSymbol.transform.Find("questionMarkCubeObject");
         // Cubes are built once; a changed result is not redrawn while the old object exists.
         if (questionCubeObject == null) {
-            GameObject quetionMarkCubeObject = new GameObject();
-            quetionMarkCubeObject.transform.parent = _lastSymbol.transform;
-            quetionMarkCubeObject.transform.localPosition = Vector3.zero;
-            quetionMarkCubeObject.transform.localEulerAngles = Vector3.zero;
-            quetionMarkCubeObject.transform.localScale = Vector3.one;
-            quetionMarkCubeObject.name = "questionMarkCubeObject";
+            GameObject questionMarkCubeObject = new GameObject();
+            questionMarkCubeObject.transform.parent = _lastSymbol.transform;
+            questionMarkCubeObject.transform.localPosition = Vector3.zero;
+            questionMarkCubeObject.transform.localEulerAngles = Vector3.zero;
+            questionMarkCubeObject.transform.localScale = Vector3.one;
+            questionMarkCubeObject.name = "questionMarkCubeObject";
             GameObject[] cubeArray = new GameObject[questionResult.Length];
             for (int i = 0; i < questionResult.Length; i++) {
                 cubeArray[i] = Instantiate(Resources.Load<GameObject>(resourceName));
-                cubeArray[i].transform.parent = quetionMarkCubeObject.transform;
+                cubeArray[i].transform.parent = questionMarkCubeObject.transform;
                 // One cube per character, spaced 1.075 units to the right of the last card.
                 cubeArray[i].transform.localPosition = new Vector3(1.075f * (i + 1), 0f, 0f);
                 cubeArray[i].transform.localEulerAngles = Vector3.zero;
@@ -558,8 +558,8 @@ public class NumberControl : MonoBehaviour
                 }
 
             }
-            quetionMarkCubeObject.AddComponent<reaadCalculationScript>();
-            quetionMarkCubeObject.GetComponent<reaadCalculationScript>().readCalculationString = _strCalc;
+            questionMarkCubeObject.AddComponent<reaadCalculationScript>();
+            questionMarkCubeObject.GetComponent<reaadCalculationScript>().readCalculationString = _strCalc;
         }
     }
 }

@@ -12,7 +12,7 @@ public class animationObjectControl : MonoBehaviour
     private float objectTimer;
     private bool isHorizontalWord;
 
-    private int nameSeperatorInd;
+    private int nameSeparatorInd;
     private bool checkObject;
 
     private GameObject firstLetter;
@@ -38,8 +38,8 @@ public class animationObjectControl : MonoBehaviour
         objectTimer = 0.0f;
         // The word is the part of the name after the first space: "anim CAT" gives index 5 and
         // "CAT". A name with no space gives index 0, so the whole name is used.
-        nameSeperatorInd = this.transform.name.IndexOf(" ") + 1;
-        objectName = this.transform.name.Substring(nameSeperatorInd, this.transform.name.Length - nameSeperatorInd);
+        nameSeparatorInd = this.transform.name.IndexOf(" ") + 1;
+        objectName = this.transform.name.Substring(nameSeparatorInd, this.transform.name.Length - nameSeparatorInd);
 
         parentObject = this.transform.parent.gameObject;
     }

@@ -16,11 +16,11 @@ public class guideSceneScript : MonoBehaviour {
 			File.WriteAllText(_filePath,string.Empty);
 		}
 
-		string _fileontents = File.ReadAllText(_filePath);
+		string _fileContents = File.ReadAllText(_filePath);
 
 		// Any content other than the exact marker, including the empty file just created, keeps
 		// the guide showing.
-		if(_fileontents == "Belsavex3D"){
+		if(_fileContents == "Belsavex3D"){
 			this.isGuidingOk=true;
 		}else{
 			this.isGuidingOk=false;

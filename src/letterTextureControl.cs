@@ -86,7 +86,7 @@ public class letterTextureControl : MonoBehaviour {
 
 
 
-        TextAsset _letterTextureMapper =  Resources.Load<TextAsset>(setPathCtrossPlatform(_resPath+currentLetterName));
+        TextAsset _letterTextureMapper =  Resources.Load<TextAsset>(setPathCrossPlatform(_resPath+currentLetterName));
 
         // A letter with no mapping file gets the fixed ID "undefinedLetter".
         if(_letterTextureMapper == null)
@@ -132,7 +132,7 @@ public class letterTextureControl : MonoBehaviour {
 	}
 
 
-    string setPathCtrossPlatform (string path){
+    string setPathCrossPlatform (string path){
 
 		string _returnPath = path;
 

@@ -159,7 +159,7 @@ public class mainControl : MonoBehaviour
     /// </summary>
     void playLetterSound(Transform _trLetter, string _lng)
     {
-        pleaseSlient();
+        pleaseSilent();
         
         //burada birden fazla clip oynayacak..
         //2. clip kelimeye göre pronounce edilir (örn; "bread")
@@ -196,7 +196,7 @@ public class mainControl : MonoBehaviour
     /// </summary>
     public void playLetterSound(string _letter, string _lng)
     {
-        pleaseSlient();
+        pleaseSilent();
 
         if (auSource.isPlaying)
         {
@@ -297,7 +297,7 @@ public class mainControl : MonoBehaviour
 
     void playItemSound(GameObject _go)
     {
-        pleaseSlient();
+        pleaseSilent();
         if (auSource.isPlaying)
         {
             auSource.Stop();
@@ -324,7 +324,7 @@ public class mainControl : MonoBehaviour
 
     void playIntroSound()
     {
-        pleaseSlient();
+        pleaseSilent();
 
         if (auSource.isPlaying)
         {
@@ -348,7 +348,7 @@ public class mainControl : MonoBehaviour
 
     public void playGuiSound(int _sId = 1)
     {
-        pleaseSlient();
+        pleaseSilent();
         if (auSource.isPlaying)
         {
             auSource.Stop();
@@ -399,21 +399,21 @@ public class mainControl : MonoBehaviour
     /// Uses the last active child of the balloon for the text and language; with none active,
     /// readTranslation stays empty and the index check below throws.
     /// </summary>
-    public void translationButtonsEvent(GameObject _transBallonObject)
+    public void translationButtonsEvent(GameObject _transBalloonObject)
     {
-        int childCount = _transBallonObject.transform.childCount;
+        int childCount = _transBalloonObject.transform.childCount;
         string readTranslation = string.Empty;
         string language = string.Empty;
 
         for (int i = 0; i < childCount; i++)
         {
-            if (_transBallonObject.transform.GetChild(i).gameObject.activeSelf)
+            if (_transBalloonObject.transform.GetChild(i).gameObject.activeSelf)
             {
-                Transform tr = _transBallonObject.transform.GetChild(i);
+                Transform tr = _transBalloonObject.transform.GetChild(i);
                 // With privacyState set, the stored equation is read instead of the visible text.
-                if (_transBallonObject.transform.parent.parent.GetComponent<mathResultControl>().privacyState)
+                if (_transBalloonObject.transform.parent.parent.GetComponent<mathResultControl>().privacyState)
                 {
-                    readTranslation = _transBallonObject.transform.parent.parent.GetComponent<mathResultControl>().equationString;
+                    readTranslation = _transBalloonObject.transform.parent.parent.GetComponent<mathResultControl>().equationString;
                 }
                 else
                 {
@@ -502,7 +502,7 @@ public class mainControl : MonoBehaviour
         int wordId = gameObject.GetComponent<WordControl>().questionScreenObject.GetComponentInParent<questionLetterBoxesControl>().wordId;
         string questionWord = gameObject.GetComponent<WordControl>().questionScreenObject.GetComponentInParent<questionLetterBoxesControl>().questionWord;
 
-        pleaseSlient();
+        pleaseSilent();
 
         Belsavex3dSoundClip[] k3sClips = new Belsavex3dSoundClip[2];
         k3sClips[0] = new Belsavex3dSoundClip();
@@ -589,7 +589,7 @@ public class mainControl : MonoBehaviour
 
     void playNumberSound(int _number,string _lng)
     {      
-        pleaseSlient();
+        pleaseSilent();
 
         if (auSource.isPlaying)
         {
@@ -634,7 +634,7 @@ public class mainControl : MonoBehaviour
 
     void playSymbolSound(string name, string _lng)
     {
-        pleaseSlient();
+        pleaseSilent();
 
         if (auSource.isPlaying)
         {
@@ -771,7 +771,7 @@ public class mainControl : MonoBehaviour
 
     void playCalculationSound_tr(string _word)
     {
-        pleaseSlient();
+        pleaseSilent();
         if (auSource.isPlaying)
         {
             auSource.Stop();
@@ -907,7 +907,7 @@ public class mainControl : MonoBehaviour
 
     void playCalculationSound_eng(string _word)
     {
-        pleaseSlient();
+        pleaseSilent();
         if (auSource.isPlaying)
         {
             auSource.Stop();
@@ -1022,7 +1022,7 @@ public class mainControl : MonoBehaviour
 
     void playCalculationSound_de(string _word)
     {
-        pleaseSlient();
+        pleaseSilent();
         if (auSource.isPlaying)
         {
             auSource.Stop();
@@ -1463,7 +1463,7 @@ public class mainControl : MonoBehaviour
         is3DTouchActive = false;
     }
 
-    void pleaseSlient()
+    void pleaseSilent()
     {
         // Stopping all coroutines cancels any PlaySoundArray sequence still running, so a new
         // touch never overlaps an older sequence; the caption is cleared because a cancelled
@@ -1478,9 +1478,9 @@ public class mainControl : MonoBehaviour
     /// is null. Callers build names with Split(' '), so double spaces give empty entries that land
     /// here.
     /// </summary>
-    void playBelsavex3DClips(string resourcePath, string[] _clipNames, string[] _soundTexts, string noCLipName=null)
+    void playBelsavex3DClips(string resourcePath, string[] _clipNames, string[] _soundTexts, string noClipName=null)
     {
-        pleaseSlient();
+        pleaseSilent();
 
         //Eğer sonda 2. bir clip daha varsa art arda oynatalım..
         Belsavex3dSoundClip[] k3sClips = new Belsavex3dSoundClip[_clipNames.Length];       //sound clips array..
@@ -1491,7 +1491,7 @@ public class mainControl : MonoBehaviour
             {
                 continue;
             }
-            k3sClips[i].setClipVariables(getAudioClip(resourcePath, _clipNames[i], noCLipName), _soundTexts[i]);
+            k3sClips[i].setClipVariables(getAudioClip(resourcePath, _clipNames[i], noClipName), _soundTexts[i]);
         }
 
         StartCoroutine(PlaySoundArray(k3sClips));

@@ -3,7 +3,7 @@ using UnityEngine;
 public class mascotWalkingScript : MonoBehaviour
 {
     Transform firstLetterTransform;
-    Transform lastLetterTrasnform;
+    Transform lastLetterTransform;
     Vector3 startPos;
     float walkingPeriodinSecs = 5;
     float walkLength;
@@ -18,20 +18,20 @@ public class mascotWalkingScript : MonoBehaviour
 
     public Transform setLastLetterTransform {
         set {
-            this.lastLetterTrasnform = value;
+            this.lastLetterTransform = value;
         }
     }
 
     public void initializeVariables(int _nLetters) {
         // Walk length is the straight distance between the first and last letter, not the path
         // through the letters in between.
-        walkLength = Vector3.Distance(firstLetterTransform.position, lastLetterTrasnform.position);
+        walkLength = Vector3.Distance(firstLetterTransform.position, lastLetterTransform.position);
         // Period grows with word size so speed stays roughly even: 5 letters give a 10 second walk
         // from end to end.
         walkingPeriodinSecs = (float)_nLetters * 2;
         startPos = firstLetterTransform.position;
         this.transform.position = firstLetterTransform.position;
-        this.transform.forward = (lastLetterTrasnform.position - firstLetterTransform.position).normalized;
+        this.transform.forward = (lastLetterTransform.position - firstLetterTransform.position).normalized;
         // Keeps only the yaw so the mascot stays upright when the cards are tilted.
         this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y, 0);
     }
@@ -51,7 +51,7 @@ public class mascotWalkingScript : MonoBehaviour
 
     void walk() {
         // Recomputed every frame because tracked cards can move while the mascot walks.
-        walkLength = Vector3.Distance(firstLetterTransform.position, lastLetterTrasnform.position);
+        walkLength = Vector3.Distance(firstLetterTransform.position, lastLetterTransform.position);
         // Step per frame is distance over period times frame time, e.g. 1.0 units over 10 s at
         // 0.02 s gives 0.002 units.
         float walkStep = ((walkLength / walkingPeriodinSecs) * Time.deltaTime);
@@ -62,13 +62,13 @@ public class mascotWalkingScript : MonoBehaviour
             if (direction) {
                 startPos = firstLetterTransform.position;
                 this.transform.position = firstLetterTransform.position;
-                this.transform.forward = (lastLetterTrasnform.position - firstLetterTransform.position).normalized;
+                this.transform.forward = (lastLetterTransform.position - firstLetterTransform.position).normalized;
                 this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y, 0);
             }
             else {
-                startPos = lastLetterTrasnform.position;
-                this.transform.position = lastLetterTrasnform.position;
-                this.transform.forward = (firstLetterTransform.position - lastLetterTrasnform.position).normalized;
+                startPos = lastLetterTransform.position;
+                this.transform.position = lastLetterTransform.position;
+                this.transform.forward = (firstLetterTransform.position - lastLetterTransform.position).normalized;
                 this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y, 0);
             }
         }
