@@ -222,44 +222,44 @@ public class NumberControl : MonoBehaviour
     /// read as one token.
     /// </summary>
     public static double Evaluate(string expression) {
-        var loDataTable = new XPathDocument(new StringReader("<r/>"));
-        var loNavigator = loDataTable.CreateNavigator();
+        var document = new XPathDocument(new StringReader("<r/>"));
+        var navigator = document.CreateNavigator();
         string infix = expression;
         infix = new Regex(@"([\+\-\*])").Replace(infix, " ${1} ");
         infix = infix.Replace("/", " div ").Replace("%", " mod ");
 
-        double lnResult;
+        double result;
         try {
             // XPath number() yields NaN for text it cannot read; only a thrown exception gives
             // invalidCalculation.
-            lnResult = (double)loNavigator.Evaluate("number(" + infix + ")");
+            result = (double)navigator.Evaluate("number(" + infix + ")");
         } catch (Exception ex) {
             Debug.Log(ex.Message);
             return invalidCalculation;
         }
-        return lnResult;
+        return result;
     }
 
     void setCalculationTexture(GameObject _firstSymbol, int materialID) {
         Transform texture = _firstSymbol.transform.Find("letterTexture_2(Clone)");
         texture.gameObject.GetComponent<MeshRenderer>().material = symbolMaterials[materialID];
-        string rightLeftObjectStr = _firstSymbol.GetComponent<AdjacentLetterControl>().getRightLetterName;
-        int rightObjectInd = getSymbolIndWithName(rightLeftObjectStr);
+        string rightObjectName = _firstSymbol.GetComponent<AdjacentLetterControl>().getRightLetterName;
+        int rightObjectInd = getSymbolIndWithName(rightObjectName);
         // Follows right-neighbour names until a card has none, colouring every card in the chain.
         while (rightObjectInd != -1) {
             if (rightObjectInd == -2) {
                 // other scene so find name of object
-                GameObject _tmpRightObject = GameObject.Find(rightLeftObjectStr);
-                texture = _tmpRightObject.transform.Find("letterTexture_2(Clone)");
+                GameObject rightObject = GameObject.Find(rightObjectName);
+                texture = rightObject.transform.Find("letterTexture_2(Clone)");
                 texture.gameObject.GetComponent<MeshRenderer>().material = symbolMaterials[materialID];
-                rightLeftObjectStr = _tmpRightObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
-                rightObjectInd = getSymbolIndWithName(rightLeftObjectStr);
+                rightObjectName = rightObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
+                rightObjectInd = getSymbolIndWithName(rightObjectName);
             } else {
                 texture = goMathSymbols[rightObjectInd].transform.Find("letterTexture_2(Clone)");
                 texture.gameObject.GetComponent<MeshRenderer>().material = symbolMaterials[materialID];
                 this.isMathSymbolUsed[rightObjectInd] = true;
-                rightLeftObjectStr = goMathSymbols[rightObjectInd].GetComponent<AdjacentLetterControl>().getRightLetterName;
-                rightObjectInd = getSymbolIndWithName(rightLeftObjectStr);
+                rightObjectName = goMathSymbols[rightObjectInd].GetComponent<AdjacentLetterControl>().getRightLetterName;
+                rightObjectInd = getSymbolIndWithName(rightObjectName);
             }
         }
     }
@@ -322,8 +322,8 @@ public class NumberControl : MonoBehaviour
             calculationWordString = firstSymbolName[0].ToString();
         // Called only for its material change; the first character was built above.
         symbolName2String(currentObject);
-        string rightLeftObjectStr = currentObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
-        int rightObjectInd = getSymbolIndWithName(rightLeftObjectStr);
+        string rightObjectName = currentObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
+        int rightObjectInd = getSymbolIndWithName(rightObjectName);
         if (rightObjectInd == -2)
             calculationWordString += "$";
         while (rightObjectInd >= 0) {
@@ -332,17 +332,17 @@ public class NumberControl : MonoBehaviour
             calculationWordString = calculationWordString + symbolName2String(currentObject);
             symbolIDs[indInSameScene] = rightObjectInd;
             this.isMathSymbolUsed[rightObjectInd] = true;
-            rightLeftObjectStr = currentObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
-            rightObjectInd = getSymbolIndWithName(rightLeftObjectStr);
+            rightObjectName = currentObject.GetComponent<AdjacentLetterControl>().getRightLetterName;
+            rightObjectInd = getSymbolIndWithName(rightObjectName);
             if (rightObjectInd == -2)
                 calculationWordString += "$";
         }
-        string _yes_str = checkCalculationWord(calculationWordString);
+        string checkedCalculation = checkCalculationWord(calculationWordString);
 
         /* LAST LETTER */
-        if (_yes_str != null) {
+        if (checkedCalculation != null) {
             int indOfLastEqual = getEqualObjectInd(symbolIDs);
-            if (_yes_str == "wrongCalculation") {
+            if (checkedCalculation == "wrongCalculation") {
                 // A wrong equation frees its slot so it is not listed as a valid calculation.
                 this.strDetectedCalculations[_wordInd] = null;
                 if (indOfLastEqual < 0)
@@ -350,7 +350,7 @@ public class NumberControl : MonoBehaviour
                 goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().wrongCalculationState = true;
                 createAlarmLight(goMathSymbols[indOfLastEqual], calculationWordString);
             }
-            else if (_yes_str == "rightCalculation") {
+            else if (checkedCalculation == "rightCalculation") {
                 this.strDetectedCalculations[_wordInd] = calculationWordString;
                 goMathSymbols[symbolIDs[0]].GetComponent<AdjacentLetterControl>().inCalculationString = calculationWordString;
                 createReadCalculationIcon(goMathSymbols[symbolIDs[0]], _wordInd, calculationWordString);
@@ -362,20 +362,20 @@ public class NumberControl : MonoBehaviour
                 /* calculation with '?' */
                 /* write calcualted value of calculation string */
                 /* remove ? mark */
-                this.strDetectedCalculations[_wordInd] = _yes_str;
-                if (_yes_str[0] == '?') {
-                    _yes_str = _yes_str.Substring(1, _yes_str.Length - 1);
+                this.strDetectedCalculations[_wordInd] = checkedCalculation;
+                if (checkedCalculation[0] == '?') {
+                    checkedCalculation = checkedCalculation.Substring(1, checkedCalculation.Length - 1);
                     /* question symbol */
                     int questionInd;
                     // Finds the last filled entry, i.e. the rightmost card, where the result cubes
                     // go.
                     for (questionInd = 0; symbolIDs[questionInd] != -6666; questionInd++) ;
                     questionInd -= 1;
-                    goMathSymbols[symbolIDs[questionInd]].GetComponent<AdjacentLetterControl>().inCalculationString = _yes_str;
-                    createQuestionmarkCube(goMathSymbols[symbolIDs[questionInd]], _yes_str);
+                    goMathSymbols[symbolIDs[questionInd]].GetComponent<AdjacentLetterControl>().inCalculationString = checkedCalculation;
+                    createQuestionmarkCube(goMathSymbols[symbolIDs[questionInd]], checkedCalculation);
                 }
-                goMathSymbols[symbolIDs[0]].GetComponent<AdjacentLetterControl>().inCalculationString = _yes_str;
-                createReadCalculationIcon(goMathSymbols[symbolIDs[0]], _wordInd, _yes_str);
+                goMathSymbols[symbolIDs[0]].GetComponent<AdjacentLetterControl>().inCalculationString = checkedCalculation;
+                createReadCalculationIcon(goMathSymbols[symbolIDs[0]], _wordInd, checkedCalculation);
                 if (indOfLastEqual < 0)
                     return;
                 goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().wrongCalculationState = false;
@@ -460,31 +460,31 @@ public class NumberControl : MonoBehaviour
         // Every card of a right equation gets stars, and the Equal card gets confetti instead.
         for (int i = 0; _symbolIds[i] >= 0; i++) {
             GameObject symbol = goMathSymbols[_symbolIds[i]];
-            Transform equalInstance;
+            Transform effectInstance;
             bool equalCondition = symbol.name.ToString().IndexOf("Equal") >= 0;
             if (equalCondition) {
-                equalInstance = symbol.transform.Find("confetti");
+                effectInstance = symbol.transform.Find("confetti");
             } else {
-                equalInstance = symbol.transform.Find("stars");
+                effectInstance = symbol.transform.Find("stars");
             }
             // Effects are made once per card; an existing child is reused.
-            if (equalInstance == null) {
+            if (effectInstance == null) {
                 string resourceName;
                 if (equalCondition) {
                     resourceName = "Prefabs/calculationPrefabs/Confetti";
                 } else {
                     resourceName = "Prefabs/calculationPrefabs/Stars";
                 }
-                GameObject confetti = Instantiate(Resources.Load<GameObject>(resourceName));
-                confetti.transform.parent = symbol.transform;
+                GameObject effect = Instantiate(Resources.Load<GameObject>(resourceName));
+                effect.transform.parent = symbol.transform;
                 if (equalCondition) {
-                    confetti.transform.localPosition = new Vector3(0, 0, 0);
-                    confetti.name = "confetti";
+                    effect.transform.localPosition = new Vector3(0, 0, 0);
+                    effect.name = "confetti";
                 } else {
-                    confetti.transform.localPosition = new Vector3(0, 0.2f, 0);
-                    confetti.name = "stars";
+                    effect.transform.localPosition = new Vector3(0, 0.2f, 0);
+                    effect.name = "stars";
                 }
-                confetti.transform.localEulerAngles = Vector3.zero;
+                effect.transform.localEulerAngles = Vector3.zero;
             }
         }
     }

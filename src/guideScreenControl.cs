@@ -33,23 +33,23 @@ public class guideScreenControl : MonoBehaviour {
 		// every frame and follows language changes immediately.
 		if(_setTimer >= 1.333f)
 		{
-			string _oldPosition = mainControlObject.GetComponent<mainControl>().getCurrentLanguage;
+			string _currentLanguage = mainControlObject.GetComponent<mainControl>().getCurrentLanguage;
 			
 
 			// An unrecognised language code leaves all three text objects as they were.
-			if(_oldPosition=="tr")
+			if(_currentLanguage=="tr")
 			{
 				setObjectState(trTextObject,true);
 				setObjectState(engTextObject,false);
 				setObjectState(deTextObject,false);
 			}
-			else if(_oldPosition=="eng"){
+			else if(_currentLanguage=="eng"){
 
 				setObjectState(trTextObject,false);
 				setObjectState(engTextObject,true);
 				setObjectState(deTextObject,false);
 			}
-			else if(_oldPosition=="de"){
+			else if(_currentLanguage=="de"){
 
 				setObjectState(trTextObject,false);
 				setObjectState(engTextObject,false);

@@ -110,11 +110,11 @@ public class letterTextureControl : MonoBehaviour {
 
 		// Text Id selection
 		int _textId=0;
-		string _oldTextureId=this.currentTextureId;
+		string _newTextureId=this.currentTextureId;
 		int _sayac=0;
 		// Up to three random picks try to return an ID different from the current one; after that
 		// the last pick is kept even if it repeats.
-		while (this.currentTextureId==_oldTextureId) 
+		while (this.currentTextureId==_newTextureId) 
 		{
 			if(_sayac>=3){break;}
 
@@ -122,12 +122,12 @@ public class letterTextureControl : MonoBehaviour {
             // The int overload excludes the upper bound, so the empty part after the final newline
             // is never chosen.
             _textId = Random.Range (0,_dataSplit.Length-1); //------------> last char is \n
-			_oldTextureId=_dataSplit[_textId].Substring(0,_dataSplit[_textId].Length-1);
+			_newTextureId=_dataSplit[_textId].Substring(0,_dataSplit[_textId].Length-1);
 
 			_sayac++;
 		}
 
-		this.currentTextureId=_oldTextureId;
+		this.currentTextureId=_newTextureId;
 
 	}
 

@@ -124,10 +124,10 @@ public class mainControl : MonoBehaviour
                 {
                     // Symbol objects are named with a two-character suffix; dropping it and adding
                     // "_symbol" gives the key that playSymbolSound matches.
-                    string a = hit.transform.name;
-                    a = a.Substring(0, a.Length - 2).ToLower();
-                    a += "_symbol";
-                    playSymbolSound(a, currentLanguage);
+                    string symbolName = hit.transform.name;
+                    symbolName = symbolName.Substring(0, symbolName.Length - 2).ToLower();
+                    symbolName += "_symbol";
+                    playSymbolSound(symbolName, currentLanguage);
                 }
             }
             else if (hit.transform.tag == "animSoundTag")
@@ -410,8 +410,8 @@ public class mainControl : MonoBehaviour
             if (_transBalloonObject.transform.GetChild(i).gameObject.activeSelf)
             {
                 Transform tr = _transBalloonObject.transform.GetChild(i);
-                // With privacyState set, the stored equation is read instead of the visible text.
-                if (_transBalloonObject.transform.parent.parent.GetComponent<mathResultControl>().privacyState)
+                // With questionState set, the stored equation is read instead of the visible text.
+                if (_transBalloonObject.transform.parent.parent.GetComponent<mathResultControl>().questionState)
                 {
                     readTranslation = _transBalloonObject.transform.parent.parent.GetComponent<mathResultControl>().equationString;
                 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds an equation string and a flag, exposed through the privacyState property, that it is a
-/// question.
+/// Holds an equation string and a flag that it is a question.
 /// </summary>
 public class mathResultControl : MonoBehaviour {
     bool isQuestion;
@@ -17,7 +16,7 @@ public class mathResultControl : MonoBehaviour {
         }
     }
 
-    public bool privacyState {
+    public bool questionState {
         get {
             return isQuestion;
         }
