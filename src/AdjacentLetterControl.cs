@@ -407,8 +407,7 @@ public class AdjacentLetterControl : MonoBehaviour
     /// </summary>
     string setPathCrossPlatform(string path)
     {
-        string resultPath = path;
-        return resultPath;
+        return path;
     }
     /// <summary>
     /// The language is set on letterTextureControl first so that textureID reflects it. The sprite
@@ -424,7 +423,7 @@ public class AdjacentLetterControl : MonoBehaviour
         Sprite _newTexture = Resources.Load<Sprite>(setPathCrossPlatform(resPath));
         if (_newTexture == null)
         {
-            resPath = resPath = "Textures/wordImages/pic_undefinedLetter";
+            resPath = "Textures/wordImages/pic_undefinedLetter";
             _newTexture = Resources.Load<Sprite>(setPathCrossPlatform(resPath));
             isValidLetter = false;
         }

@@ -461,7 +461,7 @@ public class NumberControl : MonoBehaviour
         for (int i = 0; _symbolIds[i] >= 0; i++) {
             GameObject symbol = goMathSymbols[_symbolIds[i]];
             Transform effectInstance;
-            bool equalCondition = symbol.name.ToString().IndexOf("Equal") >= 0;
+            bool equalCondition = symbol.name.IndexOf("Equal") >= 0;
             if (equalCondition) {
                 effectInstance = symbol.transform.Find("confetti");
             } else {

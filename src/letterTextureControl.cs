@@ -134,9 +134,7 @@ public class letterTextureControl : MonoBehaviour {
 
     string setPathCrossPlatform (string path){
 
-		string _returnPath = path;
-
-		return _returnPath;
+		return path;
     }
 
 

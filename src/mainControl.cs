@@ -39,7 +39,7 @@ public class mainControl : MonoBehaviour
         audio2TextObject = GameObject.FindGameObjectWithTag("audio2TextObjectTag");
 
         // Ratio of screen height to the canvas reference height.
-        refResolutionScale_Y = (float)Screen.height / transform.parent.GetComponent<CanvasScaler>().referenceResolution.y;
+        refResolutionScale_Y = Screen.height / transform.parent.GetComponent<CanvasScaler>().referenceResolution.y;
         auSource = gameObject.GetComponent<AudioSource>();
         auSource.loop = false;
     }
@@ -206,8 +206,7 @@ public class mainControl : MonoBehaviour
         string letterStr = convertLowerCase(_letter);
 
         string resourcePath = "Sounds/letterSounds/"+_lng + "/";
-        string clipNameStr = letterStr;
-        AudioClip clip = getAudioClip(resourcePath, clipNameStr, "noLetter");
+        AudioClip clip = getAudioClip(resourcePath, letterStr, "noLetter");
         if (clip == null)
         {
             return;
@@ -1420,12 +1419,10 @@ public class mainControl : MonoBehaviour
     AudioClip getAudioClip(string fileDir, string clipName,string noClipName =null)
     {
         string resourceFileName = fileDir + clipName;
-        string finalFileName = resourceFileName;
-        AudioClip clip = Resources.Load<AudioClip>(finalFileName);
+        AudioClip clip = Resources.Load<AudioClip>(resourceFileName);
         if (clip == null)
         {
             resourceFileName = fileDir + noClipName;
-            finalFileName = resourceFileName;
             clip = Resources.Load<AudioClip>(resourceFileName);
             if (clip == null)
             {

@@ -28,7 +28,7 @@ public class mascotWalkingScript : MonoBehaviour
         walkLength = Vector3.Distance(firstLetterTransform.position, lastLetterTransform.position);
         // Period grows with word size so speed stays roughly even: 5 letters give a 10 second walk
         // from end to end.
-        walkingPeriodinSecs = (float)_nLetters * 2;
+        walkingPeriodinSecs = _nLetters * 2;
         startPos = firstLetterTransform.position;
         this.transform.position = firstLetterTransform.position;
         this.transform.forward = (lastLetterTransform.position - firstLetterTransform.position).normalized;
