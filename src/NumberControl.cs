@@ -341,22 +341,22 @@ public class NumberControl : MonoBehaviour
 
         /* LAST LETTER */
         if (checkedCalculation != null) {
-            int indOfLastEqual = getEqualObjectInd(symbolIDs);
+            int equalObjectInd = getEqualObjectInd(symbolIDs);
             if (checkedCalculation == "wrongCalculation") {
                 // A wrong equation frees its slot so it is not listed as a valid calculation.
                 this.strDetectedCalculations[_wordInd] = null;
-                if (indOfLastEqual < 0)
+                if (equalObjectInd < 0)
                     return;
-                goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().wrongCalculationState = true;
-                createAlarmLight(goMathSymbols[indOfLastEqual], calculationWordString);
+                goMathSymbols[equalObjectInd].GetComponent<AdjacentLetterControl>().wrongCalculationState = true;
+                createAlarmLight(goMathSymbols[equalObjectInd], calculationWordString);
             }
             else if (checkedCalculation == "rightCalculation") {
                 this.strDetectedCalculations[_wordInd] = calculationWordString;
                 goMathSymbols[symbolIDs[0]].GetComponent<AdjacentLetterControl>().inCalculationString = calculationWordString;
                 createReadCalculationIcon(goMathSymbols[symbolIDs[0]], _wordInd, calculationWordString);
-                if (indOfLastEqual < 0)
+                if (equalObjectInd < 0)
                     return;
-                goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().rightCalculationState = true;
+                goMathSymbols[equalObjectInd].GetComponent<AdjacentLetterControl>().rightCalculationState = true;
                 createRightCalculationPrefabs(symbolIDs);
             } else {
                 /* calculation with '?' */
@@ -372,14 +372,14 @@ public class NumberControl : MonoBehaviour
                     for (questionInd = 0; symbolIDs[questionInd] != -6666; questionInd++) ;
                     questionInd -= 1;
                     goMathSymbols[symbolIDs[questionInd]].GetComponent<AdjacentLetterControl>().inCalculationString = checkedCalculation;
-                    createQuestionmarkCube(goMathSymbols[symbolIDs[questionInd]], checkedCalculation);
+                    createQuestionMarkCube(goMathSymbols[symbolIDs[questionInd]], checkedCalculation);
                 }
                 goMathSymbols[symbolIDs[0]].GetComponent<AdjacentLetterControl>().inCalculationString = checkedCalculation;
                 createReadCalculationIcon(goMathSymbols[symbolIDs[0]], _wordInd, checkedCalculation);
-                if (indOfLastEqual < 0)
+                if (equalObjectInd < 0)
                     return;
-                goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().wrongCalculationState = false;
-                goMathSymbols[indOfLastEqual].GetComponent<AdjacentLetterControl>().rightCalculationState = false;
+                goMathSymbols[equalObjectInd].GetComponent<AdjacentLetterControl>().wrongCalculationState = false;
+                goMathSymbols[equalObjectInd].GetComponent<AdjacentLetterControl>().rightCalculationState = false;
             }
         } else {
             setSymbolsTexture(symbolIDs, 1);
@@ -513,7 +513,7 @@ public class NumberControl : MonoBehaviour
         }
     }
 
-    void createQuestionmarkCube(GameObject _lastSymbol, string _strCalc) {
+    void createQuestionMarkCube(GameObject _lastSymbol, string _strCalc) {
         string resourceName = "Prefabs/markerSlot";
         string questionResult;
         int eqlIndex = _strCalc.IndexOf('=');

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the start, the cards and the calculations, played through the start's commands.
+/// What the start, the cards and the calculations do, played through the start's commands.
 /// </summary>
 public class StartTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the words: animations, the mascot of a misspelled word, the word choice screen,
+/// What the words do: animations, the mascot of a misspelled word, the word choice screen,
 /// translations and nations, played through the start's commands.
 /// </summary>
 public class WordTests
